@@ -106,9 +106,8 @@ namespace GraphGenCNNManager
                 for (int j = 0; j < 28; j++)
                 {
                     double pix = FromFixedPt(ReadLittleEndianInt32(vertices, 4 * (j + 1 + 29 * (i + 1)))); // +1 is for the edge
-                    // Maps -1.0 to 0 and 0.0 to 128; a pixel of exactly 1.0 gives 256, which
-                    // Color.FromArgb rejects.
-                    int col = (int)((pix + 1) * 128);
+                    // Maps -1.0 to 0 and +1.0 to 255.
+                    int col = (int)((pix + 1) * 127.5);
                     b.SetPixel(j, i, Color.FromArgb(col, col, col));
                 }
             }

@@ -86,7 +86,7 @@ namespace GraphGenCNNManager
         /// </summary>
         private void CreateStreams()
         {
-            TcpClient tcpClient = new TcpClient("192.168.1.10", 7);
+            TcpClient tcpClient = new TcpClient(Settings.Default.BoardAddress, 7);
             tcpClient.ReceiveTimeout = 60 * 1000;
             tcpClient.SendTimeout = 60 * 1000;
             tcpstream = new BufferedStream(tcpClient.GetStream());
@@ -130,7 +130,7 @@ namespace GraphGenCNNManager
 
             try
             {
-                CNNMnistFile.init("t10k-images.idx3-ubyte", "t10k-labels.idx1-ubyte");
+                CNNMnistFile.init(Settings.Default.ImageFile, Settings.Default.LabelFile);
             }
             catch {
                 MessageBox.Show("Could not load MNIST data. Exiting.", "Could not load data file", MessageBoxButtons.OK);
@@ -177,18 +177,27 @@ namespace GraphGenCNNManager
 
         private void getLargeData()
         {
+            this.CnnData["large"] = CnnInfo.loadFile("dram-merge.bin", (int)(smallOffset - largeOffset));
         }
 
         private void getSmallData()
         {
+            this.CnnData["small"] = CnnInfo.loadFile("dram-merge-small.bin");
         }
 
         private void loadArmData(String FileName)
         {
+            this.armData = File.ReadAllBytes(FileName);
         }
 
         private void getArmData()
         {
+            OpenFileDialog of = new OpenFileDialog();
+            of.CheckFileExists = of.CheckPathExists = true;
+            of.ShowReadOnly = false;
+            of.Title = "Select ARM data file";
+            if (of.ShowDialog() != DialogResult.OK) return;
+            loadArmData(of.FileName);
         }
 
         private void edges_16k_CheckedChanged(object sender, EventArgs e)
