@@ -43,7 +43,7 @@ namespace GraphGenCNNManager.Tests
             string folder = DataFileTests.NewFolder();
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dram-merge.bin"), Path.Combine(folder, "dram-merge.bin"));
             byte[] small = File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dram-merge-small.bin"));
-            OutputsFor(3).CopyTo(small, Outputs);
+            OutputsFor(3).CopyTo(small, Outputs); // so that the small network's results tell from the large one's
             File.WriteAllBytes(Path.Combine(folder, "dram-merge-small.bin"), small);
             DataFileTests.WriteMnist(folder, new byte[] { 7, 2, 7 });
             Environment.CurrentDirectory = folder;
