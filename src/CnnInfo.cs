@@ -39,9 +39,10 @@ namespace GraphGenCNNManager
         /// </summary>
         public static CnnInfo loadFile(string FileName, int additionalVOffset = 0)
         {
+            System.IO.FileStream fs = null;
             try
             {
-                System.IO.FileStream fs = System.IO.File.OpenRead(FileName);
+                fs = System.IO.File.OpenRead(FileName);
 
                 CnnInfo ret = new CnnInfo();
 
@@ -83,6 +84,7 @@ namespace GraphGenCNNManager
             {
                 // Any failure is shown to the user and the method returns null, so callers must
                 // check for null.
+                if (fs != null) fs.Close();
                 MessageBox.Show(ex.ToString());
             }
 

@@ -51,6 +51,8 @@ namespace GraphGenCNNManager
             }
             catch
             {
+                if (fsBmp != null) fsBmp.Close();
+                if (fsLabels != null) fsLabels.Close();
                 fsBmp = null;
                 fsLabels = null;
                 throw;
@@ -59,7 +61,7 @@ namespace GraphGenCNNManager
 
         /// <summary>
         /// Returns null once nItems reaches 0 or after a read error; on error both readers are
-        /// dropped, so init must be called again.
+        /// closed and dropped, so init must be called again.
         /// </summary>
         public static MNistImage readNext()
         {
@@ -108,6 +110,8 @@ namespace GraphGenCNNManager
                 }
                 catch
                 {
+                    if (fsBmp != null) fsBmp.Close();
+                    if (fsLabels != null) fsLabels.Close();
                     fsBmp = null;
                     fsLabels = null;
                     nItems = 0;

@@ -457,7 +457,8 @@ namespace GraphGenCNNManager
 
         /// <summary>
         /// readNext returning null prompts for new image and label files, which are saved to
-        /// settings. Cancelling either dialog returns without running recognition.
+        /// settings. Files that init rejects are reported and asked for again. Cancelling either
+        /// dialog returns without running recognition.
         /// </summary>
         private void LoadButton_Click(object sender, EventArgs e)
         {
@@ -474,7 +475,15 @@ namespace GraphGenCNNManager
                 of.Title = "Select label file";
                 if (of.ShowDialog() != DialogResult.OK) return;
                 lblFile = of.FileName;
-                CNNMnistFile.init(imgFile, lblFile);
+                try
+                {
+                    CNNMnistFile.init(imgFile, lblFile);
+                }
+                catch
+                {
+                    MessageBox.Show("Could not load MNIST data.", "Could not load data file", MessageBoxButtons.OK);
+                    continue;
+                }
                 Settings.Default.ImageFile = imgFile;
                 Settings.Default.LabelFile = lblFile;
                 Settings.Default.Save();

@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -50,6 +52,8 @@ namespace GraphGenCNNManager.Tests
             board.Write(Large, new byte[small.Length]);
             board.Write(Small, new byte[small.Length]);
             Settings.Default["BoardAddress"] = "127.0.0.1";
+            Settings.Default.ImageFile = "t10k-images.idx3-ubyte"; // the names written above, whatever a test saved
+            Settings.Default.LabelFile = "t10k-labels.idx1-ubyte";
             form = new Form1();
             form.Show();
         }
@@ -109,6 +113,56 @@ namespace GraphGenCNNManager.Tests
             Assert.Equal(Color.Firebrick, Find("Recognized").BackColor);
             Assert.Equal("50%", Find("Accuracy").Text);
             Assert.Equal("Items Recognized: 2", Find("RunsLabel").Text);
+        }
+
+        /// <summary>
+        /// Answers each modal dialog that opens while the form runs, in turn: a file dialog with
+        /// the path typed in and Open clicked, a message box (null) by closing it.
+        /// </summary>
+        void Answer(params string[] answers)
+        {
+            Queue<string> queue = new Queue<string>(answers);
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Visible);
+                if (dialog == null)
+                    return;
+                string answer = queue.Dequeue();
+                if (queue.Count == 0)
+                    timer.Dispose();
+                if (answer == null)
+                    dialog.Close();
+                else
+                {
+                    All(dialog).Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First().Text = answer;
+                    All(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+                }
+            };
+            timer.Start();
+        }
+
+        static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        [Fact]
+        public void NextAfterAFailedReadAsksForNewFilesUntilInitTakesThemAndSavesThem()
+        {
+            string folder = DataFileTests.NewFolder();
+            DataFileTests.WriteMnist(folder, new byte[] { 1 });
+            string images = Path.Combine(folder, "t10k-images.idx3-ubyte");
+            File.WriteAllBytes(images, File.ReadAllBytes(images).Take(16).ToArray()); // no item to read
+            CNNMnistFile.init(images, Path.Combine(folder, "t10k-labels.idx1-ubyte"));
+            string goodImages = Path.GetFullPath("t10k-images.idx3-ubyte"), goodLabels = Path.GetFullPath("t10k-labels.idx1-ubyte");
+            Answer(goodImages, Path.GetFullPath("dram-merge.bin"), null, goodImages, goodLabels);
+
+            ((Button)Find("LoadButton")).PerformClick();
+
+            Assert.Equal("7", Find("ImageLabel").Text);
+            Assert.Equal(goodImages, Settings.Default.ImageFile);
+            Assert.Equal(goodLabels, Settings.Default.LabelFile);
         }
 
         [Fact]
