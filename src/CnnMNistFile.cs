@@ -72,7 +72,7 @@ namespace GraphGenCNNManager
                 {
                     current = null;
                     MNistImage ret = new MNistImage();
-                    ret.digit = (byte)(fsLabels.ReadByte());
+                    ret.digit = fsLabels.ReadByte();
                     ret.data = new byte[29 * 29 * 4];
                     for (int i = 0; i < 29; i++)
                     {

@@ -508,7 +508,7 @@ namespace GraphGenCNNManager
                 RunsLabel.Text = "Items Recognized: " + totalruns;
                 // Divides by 100000 cycles per ms for display. For example, 500000 cycles over 2
                 // runs shows "2.50".
-                SmallGroupLabel.Text = string.Format(FormatStr, (double)smalltotal / (double)smallruns / 100000.0);
+                SmallGroupLabel.Text = string.Format(FormatStr, (double)smalltotal / smallruns / 100000.0);
             }
         }
 
@@ -522,7 +522,7 @@ namespace GraphGenCNNManager
                 largeruns += 1;
                 totalruns += 1;
                 RunsLabel.Text = "Items Recognized: " + totalruns;
-                LargeGroupLabel.Text = string.Format(FormatStr, (double)largetotal / (double)largeruns / 100000.0);
+                LargeGroupLabel.Text = string.Format(FormatStr, (double)largetotal / largeruns / 100000.0);
             }
         }
 
@@ -536,14 +536,14 @@ namespace GraphGenCNNManager
                     sendOffset(this.largeOffset);
                     largetotal += this.compute(this.CnnData["large"].voffset, true);
                     largeruns += 1;
-                    LargeGroupLabel.Text = string.Format(FormatStr, (double)largetotal / (double)largeruns / 100000.0);
+                    LargeGroupLabel.Text = string.Format(FormatStr, (double)largetotal / largeruns / 100000.0);
                 }
                 if (this.small.Checked == true)
                 {
                     sendOffset(this.smallOffset);
                     smalltotal += this.compute(this.CnnData["small"].voffset, true);
                     smallruns += 1;
-                    SmallGroupLabel.Text = string.Format(FormatStr, (double)smalltotal / (double)smallruns / 100000.0);
+                    SmallGroupLabel.Text = string.Format(FormatStr, (double)smalltotal / smallruns / 100000.0);
                 }
                 if (this.ARM.Checked == true)
                 {
