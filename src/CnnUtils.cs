@@ -163,8 +163,7 @@ namespace GraphGenCNNManager
             int ret = -1;
             for (int i = 0; i < GetOutputCount(); i++)
             {
-                int b = ReadLittleEndianInt32(vData, i * 4);
-                double d = FromFixedPt(b);
+                double d = FromFixedPt(ReadLittleEndianInt32(vData, i * 4));
                 if (d > max)
                 {
                     max = d;
